@@ -40,11 +40,15 @@ public class TaskManager : BaseGameManager<TaskManager>
     private int lastPassedChallengeIndex;
 
     /// <summary>
-    /// Progress is reset on every Start before loading, so only challenge 0 loads as done.
+    /// A first start, with nothing saved, begins with only challenge 0 done; later starts load the
+    /// saved progress.
     /// </summary>
     void Start()
     {
-        ResetSaves();
+        if (!PlayerPrefs.HasKey("taskDone0"))
+        {
+            ResetSaves();
+        }
         taskType = TASK_TYPE.TASK_NONE;
         Load();
     }

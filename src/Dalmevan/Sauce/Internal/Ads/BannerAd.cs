@@ -86,12 +86,24 @@ namespace Dalmevan.Sauce.Internal.Ads
 		protected void OnAdLoadedCallback(float height)
 		{
 			DebugLog("OnAdLoadedCallback, height: " + height);
+			if (OnAdShown != null)
+			{
+				OnAdShown(height);
+			}
 			OnAdShown = null;
+			if (BannerAd.OnBannerShowing != null)
+			{
+				BannerAd.OnBannerShowing();
+			}
 		}
 
 		protected void OnAdClickedCallback()
 		{
 			DebugLog("OnAdClickedCallback");
+			if (OnAdClicked != null)
+			{
+				OnAdClicked();
+			}
 		}
 
 		private void DebugLog(string message)

@@ -1,0 +1,5 @@
+public enum ShopBtnState
+{
+    Locked,
+    Unlocked,
+}
