@@ -12,9 +12,12 @@ public class FaultsTests : EngineTest
         Host.Frame(2);
         TaskManager tasks = TaskManager.GetInstance();
         Assert.True(tasks.IsChallengePassed(0));
-        Assert.False(tasks.IsChallengePassed(1));
+        Assert.False(tasks.IsChallengeUnlocked(2));
         tasks.StartTask(1);
+        tasks.ChallengeDone(19);
+        Assert.False(tasks.IsChallengePassed(1));
         tasks.ChallengeDone(20);
+        Assert.True(tasks.IsChallengePassed(1));
 
         Host.Reset();
         MainScene.Build();

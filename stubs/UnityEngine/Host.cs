@@ -15,6 +15,7 @@ namespace UnityEngine
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static int hold;
+        internal static bool inFrame;
 
         static readonly List<(MonoBehaviour owner, IEnumerator routine, int frame)> routines = new List<(MonoBehaviour, IEnumerator, int)>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
@@ -41,6 +42,8 @@ namespace UnityEngine
             Input.SetMouseButton(false);
             PlayerPrefs.Unload();
             SceneManager.active = 0;
+            SceneManager.pending = null;
+            inFrame = false;
             Physics.gravity = new Vector3(0, -9.81f, 0);
             RenderTexture.active = null;
             UnityPurchasing.storePays = false;
@@ -69,12 +72,13 @@ namespace UnityEngine
 
         /// <summary>
         /// Steps the player loop: Start, FixedUpdate, Update, coroutines, LateUpdate, rendering
-        /// into target textures, then the coroutines waiting for the frame's end.
+        /// into target textures, the coroutines waiting for the frame's end, then a scene load.
         /// </summary>
         public static void Frame(int count = 1)
         {
             for (int i = 0; i < count; i++)
             {
+                inFrame = true;
                 frame++;
                 clock += Time.deltaTime;
                 foreach (var c in Live())
@@ -99,6 +103,12 @@ namespace UnityEngine
                 }
                 Resume(true);
                 Input.EndFrame();
+                inFrame = false;
+                if (SceneManager.pending is int scene)
+                {
+                    SceneManager.pending = null;
+                    SceneManager.LoadScene(scene);
+                }
             }
         }
 

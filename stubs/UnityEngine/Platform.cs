@@ -153,12 +153,19 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         internal static int active;
+        internal static int? pending;
 
         /// <summary>
         /// Every object not kept by DontDestroyOnLoad goes; the host builds the new scene's objects.
+        /// Called during a frame, the load happens at the frame's end.
         /// </summary>
         public static void LoadScene(int sceneBuildIndex)
         {
+            if (Host.inFrame)
+            {
+                pending = sceneBuildIndex;
+                return;
+            }
             foreach (var go in Host.objects.Where(g => g.transform.parent == null && !g.kept).ToArray())
             {
                 Object.Destroy(go);
