@@ -81,7 +81,7 @@ namespace UnityEngine
                 inFrame = true;
                 frame++;
                 clock += Time.deltaTime;
-                foreach (var c in Live())
+                foreach (var c in AllComponents())
                 {
                     if (!c.started && c.live)
                     {
@@ -97,7 +97,7 @@ namespace UnityEngine
                 Each("Update");
                 Resume(false);
                 Each("LateUpdate");
-                foreach (var camera in Live().OfType<Camera>().Where(c => c.live && c.targetTexture != null))
+                foreach (var camera in AllComponents().OfType<Camera>().Where(c => c.live && c.targetTexture != null))
                 {
                     camera.Render();
                 }
@@ -130,11 +130,11 @@ namespace UnityEngine
         internal static FieldInfo Field(Type type, string name) =>
             type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) ?? Field(type.BaseType, name);
 
-        static Component[] Live() => objects.SelectMany(g => g.components).ToArray();
+        static Component[] AllComponents() => objects.SelectMany(g => g.components).ToArray();
 
         static void Each(string message)
         {
-            foreach (var c in Live())
+            foreach (var c in AllComponents())
             {
                 if (c.live && c.started)
                 {
