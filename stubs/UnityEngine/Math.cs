@@ -85,7 +85,6 @@ namespace UnityEngine
 
         public static Color white => new Color(1, 1, 1);
         public static Color red => new Color(1, 0, 0);
-        public static Color blue => new Color(0, 0, 1);
 
         public static Color HSVToRGB(float H, float S, float V)
         {

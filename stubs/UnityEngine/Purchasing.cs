@@ -4,7 +4,6 @@ namespace UnityEngine.Purchasing
 {
     public enum ProductType
     {
-        Consumable,
         NonConsumable,
     }
 
@@ -15,14 +14,12 @@ namespace UnityEngine.Purchasing
 
     public enum PurchaseFailureReason
     {
-        PurchasingUnavailable,
         PaymentDeclined,
     }
 
     public enum PurchaseProcessingResult
     {
         Complete,
-        Pending,
     }
 
     public class Product
