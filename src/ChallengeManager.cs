@@ -209,7 +209,7 @@ public class ChallengeManager : BaseGameManager<ChallengeManager>
     /// </summary>
     public void ChallengePointsEarned(ChallengeType challengeType, int value, bool overwrite = false)
     {
-        for (int i = 0; i < 19; i++)
+        for (int i = 0; i < tasks.Count; i++)
         {
             if (tasks[i].challengeType == challengeType)
             {

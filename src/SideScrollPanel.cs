@@ -137,13 +137,13 @@ public class SideScrollPanel : MonoBehaviour
 
 
     /// <summary>
-    /// Resets buttons and loads the saved carousel index for this skin type, then marks the
-    /// currently applied skin.
+    /// Shows Apply or Close for the centred item and loads the saved carousel index for this skin
+    /// type, then marks the currently applied skin.
     /// </summary>
     public void UpdatePanel()
     {
-        applyButton.SetActive(true);
-        closeButton.SetActive(false);
+        applyButton.SetActive(buttons[appliedItemIndex].IsUnblocked());
+        closeButton.SetActive(!buttons[appliedItemIndex].IsUnblocked());
 
         // Get index of skin from memory
         baseItemIndex = PlayerPrefs.GetInt("SMenu_" + skinType, 0);

@@ -36,11 +36,11 @@ public class popUp : MonoBehaviour
         priceLocal = price;
         itemid = id;
 
-        // Buy controls appear only for the three WOF game types; elsewhere callerButton keeps its
-        // previous value.
-        if (BaseSceneManager<mc>.Instance.gameId == GameType.GAME_WOF || 
+        // Buy controls appear only for a shop button in the three WOF game types; elsewhere
+        // callerButton keeps its previous value.
+        if (button != null && (BaseSceneManager<mc>.Instance.gameId == GameType.GAME_WOF || 
             BaseSceneManager<mc>.Instance.gameId == GameType.GAME_WOF_RL_2 || 
-            BaseSceneManager<mc>.Instance.gameId == GameType.GAME_WOF_RL_5) {
+            BaseSceneManager<mc>.Instance.gameId == GameType.GAME_WOF_RL_5)) {
 
             // A price of -1 (the default) always counts as affordable here, since currency is
             // compared directly.

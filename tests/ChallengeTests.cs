@@ -83,6 +83,16 @@ public class ChallengeTests : EngineTest
         Assert.Equal(3, cm.challengeUnlocked);
     }
 
+    [Fact]
+    public void PointsReachEveryConfiguredTask()
+    {
+        ChallengeManager prefab = ((GameObject)Resources.Load("ChallengeManager")).GetComponent<ChallengeManager>();
+        prefab.tasks.RemoveAt(0);
+        ChallengeManager cm = UnityEngine.Object.Instantiate(prefab);
+        cm.ChallengePointsEarned(CT.CT_Level, 5);
+        Assert.True(cm.isChallengeDone(0));
+    }
+
     static ChallengeManager Flagged(string flag)
     {
         Host.Reset();

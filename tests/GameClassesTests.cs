@@ -49,6 +49,9 @@ public class GameClassesTests : EngineTest
         game.gameId = GameType.GAME_WOF;
         game.AddMoney(60);
         Host.Frame();
+        TaskManager.GetInstance().ShowPopUp(0);
+        Assert.False(BaseSceneManager<UI>.Instance.popUpChallenges.BuyButton.activeSelf);
+        BaseSceneManager<UI>.Instance.popUpChallenges.BuySkin();
         popUp popUp = BaseSceneManager<UI>.Instance.popUp;
         Transform buy = popUp.BuyButton.transform;
 

@@ -128,8 +128,8 @@ public class SkinTests : EngineTest
         Assert.False(p.applyButton.activeSelf);
 
         p.UpdatePanel();
-        Assert.True(p.applyButton.activeSelf);
-        Assert.False(p.closeButton.activeSelf);
+        Assert.False(p.applyButton.activeSelf);
+        Assert.True(p.closeButton.activeSelf);
         Assert.Same(row.GetChild(0), p.selectionTransform.parent);
         p.ResetSkin();
         Assert.Equal(1, Skins.currentSkin);
