@@ -143,7 +143,7 @@ public class SideScrollPanel : MonoBehaviour
     public void UpdatePanel()
     {
         applyButton.SetActive(buttons[appliedItemIndex].IsUnblocked());
-        closeButton.SetActive(!buttons[appliedItemIndex].IsUnblocked());
+        closeButton.SetActive(!applyButton.activeSelf);
 
         // Get index of skin from memory
         baseItemIndex = PlayerPrefs.GetInt("SMenu_" + skinType, 0);
