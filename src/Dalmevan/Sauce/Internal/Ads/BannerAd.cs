@@ -29,7 +29,7 @@ namespace Dalmevan.Sauce.Internal.Ads
 
 		public BannerAd(string mediation, string adUnit)
 		{
-			DalmevanLog.Log("BannerAd", "Creating banner for ad unit " + adUnit);
+			DalmevanLog.Log(TAG, "Creating banner for ad unit " + adUnit);
 			_mediation = mediation;
 			_adUnit = adUnit;
 		}
@@ -108,7 +108,7 @@ namespace Dalmevan.Sauce.Internal.Ads
 
 		private void DebugLog(string message)
 		{
-			DalmevanLog.Log("BannerAd", string.Format("BannerAd - Mediation: {0} - AdUnit: {1} - {2}", _mediation, _adUnit, message));
+			DalmevanLog.Log(TAG, string.Format("BannerAd - Mediation: {0} - AdUnit: {1} - {2}", _mediation, _adUnit, message));
 		}
 	}
 }
