@@ -29,7 +29,7 @@ public class SideScrollPanel : MonoBehaviour
 
     private float touchPivotCoordX;                          // Coords of touch-point at start of move
     private float baseCoordX;                                // Coord of container  at start of move
-    private float targeteCoordX;                             // X- Coord of container,  at end of each frame
+    private float targetCoordX;                              // X- Coord of container,  at end of each frame
 
     private float menuWidth;                                 // Length of grid-containers 
     private int baseItemIndex;                               // Index of Skin before changes in Skin Menu
@@ -45,7 +45,7 @@ public class SideScrollPanel : MonoBehaviour
     {
         // Buttons are moved from nativeContainer into scrollableContainer and laid out 250 units
         // apart, item i at x = 250 * i.
-        UnityEngine.Transform skinTransform = null;
+        RectTransform skinTransform = null;
         var localButtons = nativeContainer.GetComponentsInChildren<ShopButton>();
         buttons = new System.Collections.Generic.List<ShopButton>();
 
@@ -61,7 +61,7 @@ public class SideScrollPanel : MonoBehaviour
             buttons[i].interactable = false;
             skinTransform = buttons[i].GetComponent<RectTransform>();
             skinTransform.SetParent(scrollableContainer);
-            skinTransform.GetComponent<RectTransform>().anchoredPosition = new Vector2(250 * i, 0);
+            skinTransform.anchoredPosition = new Vector2(250 * i, 0);
         }
 
         // Example: 5 buttons give menuWidth 1250, so scrolling is clamped to x in [-1000, 0].
@@ -83,26 +83,26 @@ public class SideScrollPanel : MonoBehaviour
                 baseCoordX = scrollableContainer.anchoredPosition.x;
             }
 
-            targeteCoordX = baseCoordX + (Input.mousePosition.x - touchPivotCoordX) * 2f;
+            targetCoordX = baseCoordX + (Input.mousePosition.x - touchPivotCoordX) * 2f;
         }
         else if (isBaseCoordDefined)
         {
             // On release the container snaps to the nearest item slot.
             isBaseCoordDefined = false;
-            targeteCoordX = actualItemIndex * -250f; // 250 - frame of Grid
+            targetCoordX = actualItemIndex * -250f; // 250 - frame of Grid
         }
 
         // Restriction on targeted position
-        targeteCoordX = Mathf.Clamp(targeteCoordX, -menuWidth + 250, 0);
+        targetCoordX = Mathf.Clamp(targetCoordX, -menuWidth + 250, 0);
 
         // Index from offset: x = -620 rounds -2.48 to -2, giving item 2. The clamp keeps this
         // within 0..Count-1.
-        actualItemIndex = -Mathf.RoundToInt(targeteCoordX / 250); // 250 - frame of Grid
+        actualItemIndex = -Mathf.RoundToInt(targetCoordX / 250); // 250 - frame of Grid
 
         // Moving container to targeted position
         scrollableContainer.anchoredPosition =
             Vector2.Lerp(scrollableContainer.anchoredPosition,
-            new Vector2(targeteCoordX, 0),
+            new Vector2(targetCoordX, 0),
             0.2f);
 
 
@@ -162,11 +162,11 @@ public class SideScrollPanel : MonoBehaviour
             }
             else
             {
-                int temp = BaseSceneManager<SkinManager>.Instance.currentSkinPlatform;
-                   // Splash platform ids are offset by 11 from the button index; platform 0
-                   // selects the first button.
-                   if (temp == 0 || temp == i + 11)
-                   {
+                int currentPlatform = BaseSceneManager<SkinManager>.Instance.currentSkinPlatform;
+                // Splash platform ids are offset by 11 from the button index; platform 0
+                // selects the first button.
+                if (currentPlatform == 0 || currentPlatform == i + 11)
+                {
                     SetSelection(i);
                     break;
                 }
