@@ -20,7 +20,7 @@ public class ChallengeUI : BaseSceneManager<ChallengeUI>
     private bool isPointerDown;
     public bool isPointerMoved;
     private Vector3 previousPointerPosition;
-    private Vector3 previousPointerPosition1;
+    private Vector3 previousFramePointerPosition;
 
     float currentSkinsSpeed;
     Vector2 currentSkinsPosition;
@@ -46,7 +46,7 @@ public class ChallengeUI : BaseSceneManager<ChallengeUI>
             }
             previousPointerPosition = Input.mousePosition;
         }
-        previousPointerPosition1 = Input.mousePosition;
+        previousFramePointerPosition = Input.mousePosition;
         
         // The speed keeps applying after release, which gives the list its inertia.
         currentSkinsPosition.y += currentSkinsSpeed * Time.deltaTime;
