@@ -98,7 +98,7 @@ public class ChallengeManager : BaseGameManager<ChallengeManager>
             {
                 if (PlayerPrefs.HasKey("challengeDone" + i))
                 {
-                    challengeDone.Add(PlayerPrefs.GetInt("challengeDone" + i) > 0 ? true : false);
+                    challengeDone.Add(PlayerPrefs.GetInt("challengeDone" + i) > 0);
                 }
                 else
                 {
@@ -111,7 +111,7 @@ public class ChallengeManager : BaseGameManager<ChallengeManager>
         {
             if (PlayerPrefs.HasKey("challengeRewarded" + i))
             {
-                challengeRewarded.Add(PlayerPrefs.GetInt("challengeRewarded" + i) > 0 ? true : false);
+                challengeRewarded.Add(PlayerPrefs.GetInt("challengeRewarded" + i) > 0);
             }
             else
             {
@@ -252,7 +252,7 @@ public class ChallengeManager : BaseGameManager<ChallengeManager>
         float max = 0;
         for (int i = 0; i < challengeCounter.Count; i++)
         {
-            float c = (float)challengeCounter[i] / (float)tasks[i].value;
+            float c = (float)challengeCounter[i] / tasks[i].value;
             // Finished tasks (ratio 1 or more) are skipped, e.g. 3/4 gives 0.75. The result is 0
             // when all are finished or none have started.
             if (c > max && c < 1)
@@ -268,7 +268,7 @@ public class ChallengeManager : BaseGameManager<ChallengeManager>
         {
             // Ratios are not capped at 1, e.g. counters 5/5 and 1/2 average to (1 + 0.5) / 2 =
             // 0.75.
-            sum += ((float)challengeCounter[i] / (float)tasks[i].value);
+            sum += ((float)challengeCounter[i] / tasks[i].value);
 
         }
         print("Sum: " + sum + " / Tasks count: " + tasks.Count);

@@ -186,7 +186,7 @@ public class ShopButton : MonoBehaviour
     /// <summary>
     /// Example: counter 3 of target 10 gives fill 0.3.
     /// </summary>
-    public float GetProgress() => (float)BaseGameManager<ChallengeManager>.GetInstance().challengeCounter[iD - 1] / (float)BaseGameManager<ChallengeManager>.GetInstance().tasks[iD - 1].value;
+    public float GetProgress() => (float)BaseGameManager<ChallengeManager>.GetInstance().challengeCounter[iD - 1] / BaseGameManager<ChallengeManager>.GetInstance().tasks[iD - 1].value;
 
     public bool IsUnblocked() => (iD == 0 || BaseGameManager<ChallengeManager>.GetInstance().isChallengeDone(iD - 1));
 }

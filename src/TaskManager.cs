@@ -89,7 +89,7 @@ public class TaskManager : BaseGameManager<TaskManager>
     {
         for (int i = 0; i < taskList.Count; i++)
         {
-            PlayerPrefs.SetInt("taskDone" + i, (taskList[i].isDone == false ? 0 : 1));
+            PlayerPrefs.SetInt("taskDone" + i, taskList[i].isDone ? 1 : 0);
         }
     }
 
