@@ -37,7 +37,7 @@ public class MapTests : EngineTest
         return loop;
     }
 
-    // Job 10: stages, numbers, sprites and locks from the saved level, the fall and landing, camera borders, a tap starting the level.
+    // Stages, numbers, sprites and locks from the saved level, the fall and landing, camera borders, a tap starting the level.
     [Fact]
     public void BallFallsToCurrentStageAndTapStartsIt()
     {
@@ -103,7 +103,7 @@ public class MapTests : EngineTest
         Assert.True(map == null && camera == null);
     }
 
-    // Job 12: a screen taller than 2:1 gets the notch and bottom-bar margins, 2:1 or less the plain ones.
+    // A screen taller than 2:1 gets the notch and bottom-bar margins, 2:1 or less the plain ones.
     [Fact]
     public void MarginsFollowAspect()
     {
@@ -123,7 +123,7 @@ public class MapTests : EngineTest
         Assert.Equal(new Vector2(0, 170), plain.offsetMin);
     }
 
-    // Job 13: key C writes both PNGs at the render textures' sizes, numbered on from the last run.
+    // Key C writes both PNGs at the render textures' sizes, numbered on from the last run.
     [Fact]
     public void KeyCWritesNumberedScreenshots()
     {
@@ -148,7 +148,7 @@ public class MapTests : EngineTest
         }
     }
 
-    // Job 14: the texture goes onto the shared material at start.
+    // The texture goes onto the shared material at start.
     [Fact]
     public void TextureChangerSetsMaterialTexture()
     {

@@ -16,7 +16,7 @@ public class SkinTests : EngineTest
 
     static bool[] Balls => Skins.skins.Select(g => g.activeSelf).ToArray();
 
-    // Job 5: lock, selection, progress, WOF price; click applies or explains.
+    // Lock, selection, progress, WOF price; click applies or explains.
     [Fact]
     public void ShopButtons()
     {
@@ -67,7 +67,7 @@ public class SkinTests : EngineTest
         Assert.Equal("2/5", pop.score.text);
     }
 
-    // Job 7: layout, swipe, snap, preview, locked item, apply, reset, refresh.
+    // Layout, swipe, snap, preview, locked item, apply, reset, refresh.
     [Fact]
     public void Carousel()
     {
@@ -135,7 +135,7 @@ public class SkinTests : EngineTest
         Assert.Equal(1, Skins.currentSkin);
     }
 
-    // Job 8: skins set and previewed; saved ones restored at the next start.
+    // Skins set and previewed; saved ones restored at the next start.
     [Fact]
     public void SkinsAndRestore()
     {
@@ -164,7 +164,7 @@ public class SkinTests : EngineTest
         Assert.Equal("column12", Tex(Skins.columnMat));
     }
 
-    // Job 9: a tab opens only its menu and takes the selector.
+    // A tab opens only its menu and takes the selector.
     [Fact]
     public void Tabs()
     {
